@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Cyletix.Chars;
 using Cyletix;
 using UnityEngine.SceneManagement;
 using TMPro;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Cyletix.Chars;
 
 public class IgnoreInnerCollider : MonoBehaviour {
     public Collider2D[] colliders;
