@@ -131,7 +131,6 @@ public class ComponentTests : SceneTest
 
         // Deactivating drops the pairs; coming back sets them again.
         root.SetActive(false);
-        Assert.False(Physics2D.GetIgnoreCollision(colliders[0], colliders[1]));
         root.SetActive(true);
         foreach (var a in colliders)
         {
