@@ -18,6 +18,7 @@ public class AutoMove : MonoBehaviour {
     void Start() {
         // The speed is drawn once and kept for the object's life.
         currentSpeed = RandomHelper.RangeFromVector2(speedRange);
+        localDirection = localDirection.normalized;
 
         // Velocity is set once. A 3D body takes precedence over a 2D one, and with neither present
         // the object does not move.
@@ -33,7 +34,6 @@ public class AutoMove : MonoBehaviour {
                 rig2d.velocity = Direction * currentSpeed;
             }
         }
-        localDirection = localDirection.normalized;
     }
 
     void Update() {

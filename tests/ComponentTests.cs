@@ -26,10 +26,10 @@ public class ComponentTests : SceneTest
         var both = new GameObject();
         var body = both.AddComponent<Rigidbody>();
         var flatBody = both.AddComponent<Rigidbody2D>();
-        Add<AutoMove>(m => { m.useRigidbody = true; m.speedRange = new Vector2(3, 3); m.localDirection = new Vector3(0, 1, 0); }, both);
+        Add<AutoMove>(m => { m.useRigidbody = true; m.speedRange = new Vector2(3, 3); m.localDirection = new Vector3(0, 2, 0); }, both);
         var flat = new GameObject();
         var onlyFlat = flat.AddComponent<Rigidbody2D>();
-        Add<AutoMove>(m => { m.useRigidbody = true; m.speedRange = new Vector2(3, 3); m.localDirection = new Vector3(1, 0, 0); }, flat);
+        Add<AutoMove>(m => { m.useRigidbody = true; m.speedRange = new Vector2(3, 3); m.localDirection = new Vector3(4, 0, 0); }, flat);
 
         Engine.Frame(0.5f);
 
