@@ -19,79 +19,79 @@ public class RoundedRectGraphic : Graphic {
     /// </summary>
     protected override void OnPopulateMesh (VertexHelper vh) {
 
-        Vector2 topLeft = Vector2.zero, bottomRight = Vector2.zero;
+        Vector2 bottomLeft = Vector2.zero, topRight = Vector2.zero;
 
-        topLeft.x = 0;
-        topLeft.y = 0;
-        bottomRight.x = 1;
-        bottomRight.y = 1;
+        bottomLeft.x = 0;
+        bottomLeft.y = 0;
+        topRight.x = 1;
+        topRight.y = 1;
 
-        // After subtracting the pivot and scaling by rect size, topLeft holds the minimum corner
-        // (lowest x and y) and bottomRight the maximum. Example: pivot 0.5, width 100 gives x from
+        // After subtracting the pivot and scaling by rect size, bottomLeft holds the minimum corner
+        // (lowest x and y) and topRight the maximum. Example: pivot 0.5, width 100 gives x from
         // -50 to 50.
-        topLeft.x -= rectTransform.pivot.x;
-        topLeft.y -= rectTransform.pivot.y;
-        bottomRight.x -= rectTransform.pivot.x;
-        bottomRight.y -= rectTransform.pivot.y;
+        bottomLeft.x -= rectTransform.pivot.x;
+        bottomLeft.y -= rectTransform.pivot.y;
+        topRight.x -= rectTransform.pivot.x;
+        topRight.y -= rectTransform.pivot.y;
 
-        topLeft.x *= rectTransform.rect.width;
-        topLeft.y *= rectTransform.rect.height;
-        bottomRight.x *= rectTransform.rect.width;
-        bottomRight.y *= rectTransform.rect.height;
+        bottomLeft.x *= rectTransform.rect.width;
+        bottomLeft.y *= rectTransform.rect.height;
+        topRight.x *= rectTransform.rect.width;
+        topRight.y *= rectTransform.rect.height;
 
         vh.Clear();
 
         UIVertex uiVertex = UIVertex.simpleVert;
         // Vertices 0-3: middle quad from radius above the bottom up to the top edge, or to radius
         // below it when hasTop.
-        uiVertex.position = new Vector2(topLeft.x, topLeft.y + radius);
+        uiVertex.position = new Vector2(bottomLeft.x, bottomLeft.y + radius);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new Vector2(topLeft.x, bottomRight.y - (hasTop? radius : 0));
+        uiVertex.position = new Vector2(bottomLeft.x, topRight.y - (hasTop? radius : 0));
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(bottomRight.x, bottomRight.y- (hasTop? radius : 0));
+        uiVertex.position = new  Vector2(topRight.x, topRight.y- (hasTop? radius : 0));
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(bottomRight.x, topLeft.y+ radius);
+        uiVertex.position = new  Vector2(topRight.x, bottomLeft.y+ radius);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
         // Vertices 4-7: top strip between the top corners; 4 and 7 are the top corner centres.
         // Always added, triangulated only when hasTop.
-        uiVertex.position = new Vector2(topLeft.x+ radius, bottomRight.y - radius);
+        uiVertex.position = new Vector2(bottomLeft.x+ radius, topRight.y - radius);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(topLeft.x+ radius, bottomRight.y);
+        uiVertex.position = new  Vector2(bottomLeft.x+ radius, topRight.y);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(bottomRight.x- radius, bottomRight.y);
+        uiVertex.position = new  Vector2(topRight.x- radius, topRight.y);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(bottomRight.x- radius, bottomRight.y- radius);
+        uiVertex.position = new  Vector2(topRight.x- radius, topRight.y- radius);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
         // Vertices 8-11: bottom strip; 8 and 11 are the bottom corner centres.
-        uiVertex.position = new Vector2(topLeft.x+ radius, topLeft.y+ radius);
+        uiVertex.position = new Vector2(bottomLeft.x+ radius, bottomLeft.y+ radius);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(topLeft.x+ radius, topLeft.y);
+        uiVertex.position = new  Vector2(bottomLeft.x+ radius, bottomLeft.y);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(bottomRight.x- radius, topLeft.y);
+        uiVertex.position = new  Vector2(topRight.x- radius, bottomLeft.y);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
-        uiVertex.position = new  Vector2(bottomRight.x- radius, topLeft.y+ radius);
+        uiVertex.position = new  Vector2(topRight.x- radius, bottomLeft.y+ radius);
         uiVertex.color = color;
         vh.AddVert(uiVertex);
 
@@ -102,7 +102,7 @@ public class RoundedRectGraphic : Graphic {
         for (int i = 1; i <= segment; i++)
         {
             float radian = -Mathf.PI / 2 * (1 + (float)i / (segment + 1));
-            uiVertex.position = new Vector2(topLeft.x + radius + Mathf.Cos(radian) * radius, topLeft.y + radius + Mathf.Sin(radian) * radius);
+            uiVertex.position = new Vector2(bottomLeft.x + radius + Mathf.Cos(radian) * radius, bottomLeft.y + radius + Mathf.Sin(radian) * radius);
             uiVertex.color = color;
             vh.AddVert(uiVertex);
         }
@@ -110,7 +110,7 @@ public class RoundedRectGraphic : Graphic {
         for (int i = 1; i <= segment; i++)
         {
             float radian = -Mathf.PI / 2 * ((float)i / (segment + 1));
-            uiVertex.position = new Vector2(bottomRight.x - radius + Mathf.Cos(radian) * radius, topLeft.y + radius + Mathf.Sin(radian) * radius);
+            uiVertex.position = new Vector2(topRight.x - radius + Mathf.Cos(radian) * radius, bottomLeft.y + radius + Mathf.Sin(radian) * radius);
             uiVertex.color = color;
             vh.AddVert(uiVertex);
         }
@@ -119,7 +119,7 @@ public class RoundedRectGraphic : Graphic {
         for (int i = 1; i <= segment; i++)
         {
             float radian = Mathf.PI / 2 * (1 + (float)i / (segment + 1));
-            uiVertex.position = new Vector2(topLeft.x + radius + Mathf.Cos(radian) * radius, bottomRight.y - radius + Mathf.Sin(radian) * radius);
+            uiVertex.position = new Vector2(bottomLeft.x + radius + Mathf.Cos(radian) * radius, topRight.y - radius + Mathf.Sin(radian) * radius);
             uiVertex.color = color;
             vh.AddVert(uiVertex);
         }
@@ -127,7 +127,7 @@ public class RoundedRectGraphic : Graphic {
         for (int i = 1; i <= segment; i++)
         {
             float radian = Mathf.PI / 2 * ((float)i / (segment + 1));
-            uiVertex.position = new Vector2(bottomRight.x - radius + Mathf.Cos(radian) * radius, bottomRight.y - radius + Mathf.Sin(radian) * radius);
+            uiVertex.position = new Vector2(topRight.x - radius + Mathf.Cos(radian) * radius, topRight.y - radius + Mathf.Sin(radian) * radius);
             uiVertex.color = color;
             vh.AddVert(uiVertex);
         }
