@@ -21,10 +21,9 @@ public static class MouseHelper
     public static Collider2D[] FindCollider2DAtPosition(Vector2 worldPosition, float radius = 0f)
     {
         // Only a radius of exactly 0 uses the point test; any other value uses a circle overlap.
-        var array = radius == 0 ?
+        return radius == 0 ?
                                 Physics2D.OverlapPointAll(worldPosition) :
                                 Physics2D.OverlapCircleAll(worldPosition, radius);
-        return array;
     }
 
     /// <summary>
@@ -89,8 +88,7 @@ public static class MouseHelper
 
     public static Collider2D[] FindCollider2DUnderMouse(Camera cam)
     {
-        var array = FindCollider2DAtPosition(GetMouseWorldPosition2D(cam));
-        return array;
+        return FindCollider2DAtPosition(GetMouseWorldPosition2D(cam));
     }
 
     public static T FindUnderMouse2D<T>(Camera cam, float radius = 0f) where T : Component
@@ -138,8 +136,7 @@ public static class MouseHelper
         var array = radius == 0 ? 
                                 Physics.RaycastAll(ray, maxDistance) : 
                                 Physics.SphereCastAll(ray, radius, maxDistance);
-        var colliders = array.Map((h) => (h.collider));
-        return colliders;
+        return array.Map((h) => (h.collider));
     }
 
     /// <summary>

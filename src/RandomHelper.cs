@@ -7,10 +7,8 @@ public static class RandomHelper
 {
     public static bool GetRandomRateResult(float rate)
     {
-        var result = UnityEngine.Random.value;
-
         // Passes with probability about rate; a rate of 0 or below never passes.
-        return result < rate;
+        return UnityEngine.Random.value < rate;
     }
 
     /// <summary>
@@ -78,11 +76,11 @@ public static class RandomHelper
 
     public static float RangeFromVector2(Vector2 v)
     {
-        return Random.Range(v.x, v.y);;
+        return Random.Range(v.x, v.y);
     }
     public static float Range(Cyletix.Range v)
     {
-        return Random.Range(v.from, v.to);;
+        return Random.Range(v.from, v.to);
     }
 
     public static Vector3 RandomPositionInBounds(Bounds bounds)
