@@ -34,19 +34,19 @@ public class ScaleByVelocity2D : MonoBehaviour
 
         // Abs gives the same stretch whichever way the body moves along the chosen axis; rig must
         // be assigned.
-        float newVelocity = Mathf.Abs(this.axis == Axis.X ? this.rig.velocity.x : this.rig.velocity.y);
-        float xVal = newVelocity * this.strength + this.bias;
+        float speed = Mathf.Abs(this.axis == Axis.X ? this.rig.velocity.x : this.rig.velocity.y);
+        float stretch = speed * this.strength + this.bias;
         // The reciprocal keeps the product at 1, preserving area. Example: speed 10, strength
         // 0.05, bias 1 gives 1.5 and about 0.67. bias must stay above zero for a resting body.
-        float yVal = 1 / xVal;
+        float squash = 1 / stretch;
 
         switch (this.axis)
         {
             case Axis.X:
-                transform.localScale = new Vector3(xVal * startScale.x, yVal * startScale.y, startScale.z);
+                transform.localScale = new Vector3(stretch * startScale.x, squash * startScale.y, startScale.z);
                 break;
             case Axis.Y:
-                transform.localScale = new Vector3(yVal * startScale.x, xVal * startScale.y, startScale.z);
+                transform.localScale = new Vector3(squash * startScale.x, stretch * startScale.y, startScale.z);
                 break;
         }
     }
