@@ -19,8 +19,8 @@ namespace Cyletix.Clone
 		public static T TryGetClone<T>(T src)
 		{
 			// IClone is covariant, so an item whose Clone returns a subtype of T still matches.
-			var cloneNeeded = src as IClone<T>;
-			return cloneNeeded != null ? cloneNeeded.Clone() : src;
+			var clone = src as IClone<T>;
+			return clone != null ? clone.Clone() : src;
 		}
 
 		static T GetOperationResult<T>(T src, OperationType operationType = OperationType.Clone)
